@@ -181,10 +181,9 @@ public class Mixture : MonoBehaviour {
 		cranControls.SetActive (true);
 		placer.SetActive (true);
 		activeObjects.SetActive (true);
-		// This deactivates the mixer, which also stops this coroutine; any step added after this
-		// line will never run.
-		gameObject.SetActive (false);
 		FindObjectOfType<FreeLookCam> ().m_LookAngle = 0f;
 		FindObjectOfType<FreeLookCam> ().GetComponent <ProtectCameraFromWallClip> ().closestDistance = 30f;
+		// Deactivating the mixer stops this coroutine, so this must stay the last step.
+		gameObject.SetActive (false);
 	}
 }

@@ -63,9 +63,8 @@ public class MobileTowerCrane : MonoBehaviour {
 			
 			hook.transform.position = followPoint.transform.position;
 			hook.transform.rotation = followPoint.transform.rotation;
-			// Builds the quaternion straight from rotation components and keeps only y. This is
-			// not a valid rotation whenever the other components are nonzero.
-			rope.transform.rotation = new Quaternion (0f, rope.transform.rotation.y, 0f, 0f);
+			// Keeps the rope upright, with only its turn about y.
+			rope.transform.rotation = Quaternion.Euler (0f, rope.transform.eulerAngles.y, 0f);
 
 			switch (StateBody) {
 			case 1:

@@ -99,9 +99,8 @@ public class PalletJack : MonoBehaviour {
 				placed = true;
 				myObject.transform.parent = other.transform;
 				myObject.GetComponent<BoxCollider> ().enabled = false;
-				// This passes quaternion x, y and z as Euler angles, so the stacked load ends up
-				// turned to almost zero degrees.
-				myObject.transform.DORotate (new Vector3 (other.gameObject.transform.GetChild (count).transform.rotation.x, other.gameObject.transform.GetChild (count).transform.rotation.y, other.gameObject.transform.GetChild (count).transform.rotation.z), 2f);
+				// The stacked load ends up turned as its slot is.
+				myObject.transform.DORotate (new Vector3 (other.gameObject.transform.GetChild (count).transform.eulerAngles.x, other.gameObject.transform.GetChild (count).transform.eulerAngles.y, other.gameObject.transform.GetChild (count).transform.eulerAngles.z), 2f);
 				myObject.transform.DOMove (other.gameObject.transform.GetChild (count).transform.position, 1f).OnComplete (() => {
 					// The counter goes up only after the move tween finishes, so a fast second
 					// drop can reuse the same slot index.
