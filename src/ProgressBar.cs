@@ -36,7 +36,7 @@ public class ProgressBar : MonoBehaviour
 
     /// <summary>
     /// Each call adds one step. percentage is currCount / totalObjects * 100, so 2 of 5 gives 40.
-    /// It is compared with completeValue.
+    /// On level 1 the animated fill, in percent, is compared with completeValue.
     /// </summary>
     public void Progress(int completeValue)
     {
@@ -45,10 +45,10 @@ public class ProgressBar : MonoBehaviour
         progressCount.text = percentage + "";
         fillImage.DOFillAmount((percentage) / 100f, 2).OnUpdate(() =>
         {
-            // The label follows the animated fill, not the target, so it counts up over the 2 s
-            // tween.
+            // The label and the level 1 bar's hiding follow the animated fill, not the target, so
+            // the label counts up over the 2 s tween.
             progressCount.text = ((int) (fillImage.fillAmount * 100)) + "%";
-            if (percentage >= completeValue && Preferences.Instance.Level == 1)
+            if (fillImage.fillAmount * 100 >= completeValue && Preferences.Instance.Level == 1)
             {
                 progressBar.SetActive(false);
             }

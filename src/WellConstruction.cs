@@ -63,14 +63,15 @@ public class WellConstruction : MonoBehaviour
             return;
         }
 
-        // Levels 6 and 7 start the 3 s completion timer at step 176 and step 159, before every
-        // child is placed.
+        // Levels 6 and 7 start the 3 s completion timer once, at step 176 and step 159, and place
+        // no more children.
         if (Preferences.Instance.Level == 6)
         {
             if (n >= 176)
             {
                 StartCoroutine(WaitForComplete());
                 placingPrefab.SetActive(false);
+                return;
             }
         }
         else if (Preferences.Instance.Level == 7)
@@ -79,6 +80,7 @@ public class WellConstruction : MonoBehaviour
             {
                 StartCoroutine(WaitForComplete());
                 placingPrefab.SetActive(false);
+                return;
             }
         }
 

@@ -95,6 +95,13 @@ public class LevelTaskTests
         Assert.False(run.Logged("Level Complete Fun"));
         run.Do("wait 3");
         Assert.True(run.Logged("Level Complete Fun"));
+        // Level 6 stops at step 176 of a larger well: no copies after it, hidden or not.
+        run = Level(6);
+        for (int i = 3; i < 177; i++)
+            Object.Instantiate(Get("WellPiece0"), Vector3.zero, Quaternion.identity).transform.SetParent(T("Well"));
+        run.Do("call WellConstruction.OnTriggerEnter Well", "wait 92");
+        Assert.Equal(177 + 176, T("Well").childCount);
+        Assert.True(run.Logged("Level Complete Fun"));
     }
 
     [Fact]
