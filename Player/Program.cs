@@ -247,13 +247,13 @@ public static class Program
         builder.placingPrefab = Add<MeshRenderer>("placingPrefab").gameObject;
         builder.placingPrefab.AddComponent<MeshFilter>();
 
-        Add<MeshRenderer>("Road").gameObject.AddComponent<MoveOfset>();
+        Add<MeshRenderer>("Road").gameObject.AddComponent<MoveOffset>();
         Add<Nuts>("Nuts");
         Add<WheelMover>("Wheel").Y = true;
         var path = Add<WayPoints>("WayPoints").gameObject;
         for (int i = 0; i < 3; i++)
             Make("WayPoint" + i, path).transform.localPosition = new Vector3(i * 5, 0, 0);
-        Add<Ponit>("Ponit");
+        Add<Point>("Point");
         Wire();
     }
 

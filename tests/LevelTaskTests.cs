@@ -112,6 +112,6 @@ public class LevelTaskTests
         Assert.NotEqual(0, T("Nuts").localEulerAngles.y);
         Assert.NotEqual(0, T("Wheel").localEulerAngles.y);
         Assert.True(run.Logged("gizmo line (0.00, 0.00, 0.00) to (5.00, 0.00, 0.00)") && run.Logged("to (10.00, 0.00, 0.00)"));
-        Assert.False(Get("Ponit").GetComponent<Ponit>().Assigned);
+        Assert.False(Get("Point").GetComponent<Point>().Assigned);
     }
 }

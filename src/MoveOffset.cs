@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class MoveOfset : MonoBehaviour {
+public class MoveOffset : MonoBehaviour {
 
 	public Renderer rend;
 	public float scrollSpeed = 0.5F;

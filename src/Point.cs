@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Ponit : MonoBehaviour
+public class Point : MonoBehaviour
 {
     public bool Assigned = false;
 
