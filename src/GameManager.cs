@@ -31,7 +31,7 @@ public class GameManager : MonoBehaviour {
 	private AudioSource audioSource;
 
 	// ADS
-	private bool adinternetcheck, adbool;
+	private bool waitingForAd, fadeStarted;
 
 	public GameObject btn1, btn2, btn3;
 
@@ -53,7 +53,7 @@ public class GameManager : MonoBehaviour {
 		// With an interstitial loaded, the wait cover stays up until Update sees the ad closed.
 		// Otherwise it fades out over one second straight away.
 		if (ZalrefenSdk.Instance.DoneWithAds == InterstitalState.Loaded) {
-			adinternetcheck = true;
+			waitingForAd = true;
 
 		} else {
 			pnPleaseWait.GetComponent<Image> ().DOFade (0f, 1f).SetEase (Ease.Linear).OnComplete (delegate() {
@@ -65,10 +65,10 @@ public class GameManager : MonoBehaviour {
 
 	void Update()
 	{
-		// adbool makes the fade start only once, even though Update keeps seeing the Closed state
+		// fadeStarted makes the fade start only once, even though Update keeps seeing the Closed state
 		// on later frames.
-		if (adinternetcheck && (ZalrefenSdk.Instance.DoneWithAds == InterstitalState.Closed) && (!adbool)) {
-			adbool = true;
+		if (waitingForAd && (ZalrefenSdk.Instance.DoneWithAds == InterstitalState.Closed) && (!fadeStarted)) {
+			fadeStarted = true;
 			pnPleaseWait.GetComponent<Image> ().DOFade (0f, 1f).SetEase (Ease.Linear).OnComplete (delegate() {
 				pnPleaseWait.GetComponent<Image> ().gameObject.SetActive (false);
 				Debug.Log("time: "+Time.time);

@@ -139,9 +139,9 @@ public class Loader : MonoBehaviour {
             gameObject.GetComponent<Rigidbody> ().drag = 200;
             if (Preferences.Instance.Level == 6) {
                 FindObjectOfType<GameManager> ().BlinkingScreen ();
-                // The method is invoked by its string name, so renaming ShowCarryngCharacters
+                // The method is invoked by its string name, so renaming ShowCarryingCharacters
                 // breaks this call without a compile error.
-                Invoke ("ShowCarryngCharacters", 1.5f);
+                Invoke ("ShowCarryingCharacters", 1.5f);
             } else if (Preferences.Instance.Level == 10) {
                 animtText.SetActive (true);
                 driveControls.SetActive (false);
@@ -155,7 +155,7 @@ public class Loader : MonoBehaviour {
         }
     }
  
-    void ShowCarryngCharacters () {
+    void ShowCarryingCharacters () {
         loaderRods.SetActive (false);
         carryingChar.SetActive (true);
         FindObjectOfType<CameraController> ().Anchor = carryingChar.transform;

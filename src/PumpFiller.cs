@@ -22,7 +22,7 @@ public class PumpFiller : MonoBehaviour
     public GameObject part2;
     public GameObject fillingParticles;
     bool moveLeft;
-    bool moveRigh;
+    bool moveRight;
 
     public GameObject interActCollider;
 
@@ -50,7 +50,7 @@ public class PumpFiller : MonoBehaviour
     {
         // Right wins when both buttons are held. Rotation is scaled by deltaTime, so speed does
         // not depend on frame rate.
-        if (moveRigh)
+        if (moveRight)
         {
             basePart.transform.Rotate(Vector3.down * rotateSpeed * Time.deltaTime);
         }
@@ -99,11 +99,11 @@ public class PumpFiller : MonoBehaviour
 
     public void DownPointerRight()
     {
-        moveRigh = true;
+        moveRight = true;
     }
 
     public void UpPointerRight()
     {
-        moveRigh = false;
+        moveRight = false;
     }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class WayPoints : MonoBehaviour
 {
-    private Transform[] thaArray;
+    private Transform[] childTransforms;
     public Color rayColor = Color.red;
     public List<Transform> paht_objs = new List<Transform>();
 
@@ -14,9 +14,9 @@ public class WayPoints : MonoBehaviour
     void OnDrawGizmos()
     {
         Gizmos.color = rayColor;
-        thaArray = GetComponentsInChildren<Transform>();
+        childTransforms = GetComponentsInChildren<Transform>();
         paht_objs.Clear();
-        foreach (Transform path_obj in thaArray)
+        foreach (Transform path_obj in childTransforms)
         {
             if (path_obj != transform)
             {
