@@ -62,7 +62,6 @@ public class MissionAI : MonoBehaviour {
         // The panel slides up to y 1601 in 0.5 s and is deactivated when it gets there.
         panelChild.transform.DOLocalMoveY (1601, 0.5f).OnComplete (() => missionPanel.SetActive (false));
     }
-    static TweenCallback dx;
     public void ShowBriefening () {
         // The panel is activated first so it is visible while sliding to y 0. Callers set txtStory
         // before calling.

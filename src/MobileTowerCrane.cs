@@ -135,8 +135,7 @@ public class MobileTowerCrane : MonoBehaviour {
 				// takes about 109 steps end to end.
 				if (yAxis > 0.005611429f) {
 					yAxis = yAxis - 0.0001f;
-					float abs = Mathf.Abs (0f - yAxis);
-					rope.transform.localScale = new Vector3 (rope.transform.localScale.x, abs, rope.transform.localScale.z);
+					rope.transform.localScale = new Vector3 (rope.transform.localScale.x, Mathf.Abs (yAxis), rope.transform.localScale.z);
 				} else {
 					// This return only leaves FixedUpdate early. Nothing else in this method comes
 					// after it.
@@ -147,8 +146,7 @@ public class MobileTowerCrane : MonoBehaviour {
 			if (DownUpStat == -1) {
 				if (yAxis < 0.01652665f) {
 					yAxis = yAxis + 0.0001f;
-					float abs = Mathf.Abs (0f - yAxis);
-					rope.transform.localScale = new Vector3 (rope.transform.localScale.x, abs, rope.transform.localScale.z);
+					rope.transform.localScale = new Vector3 (rope.transform.localScale.x, Mathf.Abs (yAxis), rope.transform.localScale.z);
 				} else {
 					return;
 				}

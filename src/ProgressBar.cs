@@ -41,7 +41,7 @@ public class ProgressBar : MonoBehaviour
     public void Progress(int completeValue)
     {
         currCount++;
-        percentage = (float) currCount / (float) totalObjects * 100;
+        percentage = (float) currCount / totalObjects * 100;
         progressCount.text = percentage + "";
         fillImage.DOFillAmount((percentage) / 100f, 2).OnUpdate(() =>
         {

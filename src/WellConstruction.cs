@@ -92,7 +92,7 @@ public class WellConstruction : MonoBehaviour
         currentRot = temp.transform.GetChild(current).transform.rotation;
         currentScale = temp.transform.GetChild(current).transform.localScale;
 
-        GameObject myPref = Instantiate(placingPrefab, transform.position, currentRot) as GameObject;
+        GameObject myPref = Instantiate(placingPrefab, transform.position, currentRot);
         myPref.GetComponent<MeshRenderer>().material =
             temp.transform.GetChild(current).GetComponent<MeshRenderer>().material;
         myPref.transform.SetParent(temp.transform);
